@@ -65,14 +65,15 @@ namespace Ppt2SwfSampleCSharpConsole
                 Options.InteractiveMode = true;
                 arguments.Remove("-i");
                 
-                // Keeps asking until the typed path names an existing file. The output filename is
-                // not set in this branch.
+                // Keeps asking until the typed path names an existing file. The SWF goes beside the
+                // presentation, under its name.
                 do
                 {
                     Console.Write("PowerPoint presentation filename: ");
                     Options.InputFilename = Console.ReadLine();
                 }
                 while (!File.Exists(Options.InputFilename));
+                Options.OutputFilename = Path.ChangeExtension(Options.InputFilename, ".swf");
             }
             else
             {
