@@ -65,12 +65,14 @@ namespace Ppt2SwfSampleCSharpConsole
                 Options.InteractiveMode = true;
                 arguments.Remove("-i");
                 
-                // Keeps asking until the typed path names an existing file. The SWF goes beside the
-                // presentation, under its name.
+                // Keeps asking until the typed path names an existing file, or input ends. The SWF
+                // goes beside the presentation, under its name.
                 do
                 {
                     Console.Write("PowerPoint presentation filename: ");
                     Options.InputFilename = Console.ReadLine();
+                    if (Options.InputFilename == null)
+                        throw new ArgumentException("Input file name is not specified");
                 }
                 while (!File.Exists(Options.InputFilename));
                 Options.OutputFilename = Path.ChangeExtension(Options.InputFilename, ".swf");
